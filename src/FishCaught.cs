@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class FishCaught : MonoBehaviour
+{
+    bool initialized = false;
+    [SerializeField] GameObject YouCaughtScreen;
+    FishData fd;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        // Initialize must be called right after Instantiate. Start runs later, so an instance that
+        // was never initialized is reported here.
+        if (!initialized)
+            Debug.LogError("FishCaught NOT INITIALIZED!! Call FishCaught.cs init function from your script after instantiating this gameobject");
+    }
+    public void Initialize(FishData _fd)
+    {
+        initialized = true;
+        fd = _fd;
+    }
+    /// <summary>
+    /// The spawned screen receives the FishData passed to Initialize, which may be null if
+    /// Initialize was never called.
+    /// </summary>
+    public void StartYCS()
+    {
+        GameObject p = Instantiate(YouCaughtScreen);
+
+        p.GetComponent<YCS>().Initialize(fd);
+    }
+
+}
