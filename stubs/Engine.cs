@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine's runtime (UnityEngine): the host's side of the engine. It keeps the scene's
-// objects, calls the life-cycle messages, clones prefabs, and lets the host write serialized fields.
+// objects, runs the frames and the life-cycle messages, moves 2D bodies and sends trigger overlaps, loads the
+// scenes the host registers, takes the host's key presses, clones prefabs, and lets the host write serialized
+// fields.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,8 +18,124 @@ namespace UnityEngine
         internal static string pendingScene;
         static readonly List<(double due, Object owner, Action action)> timers = new List<(double, Object, Action)>();
         static readonly List<(double due, GameObject target)> destroys = new List<(double, GameObject)>();
+        static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
+        static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
         static double now;
         static bool loading;
+
+        public static string SceneName { get; private set; }
+
+        /// <summary>Registers a scene builder; the order of calls is the build order.</summary>
+        public static void AddScene(string name, Action build)
+        {
+            sceneNames.Add(name);
+            builders[name] = build;
+        }
+
+        public static void Press(KeyCode key)
+        {
+            Input.held.Add(key);
+            Input.down.Add(key);
+        }
+
+        public static void Release(KeyCode key)
+        {
+            Input.held.Remove(key);
+            Input.up.Add(key);
+        }
+
+        /// <summary>One frame: Starts, FixedUpdate, physics, Update, due Invokes and coroutines, due Destroys, a scene load.</summary>
+        public static void Frame()
+        {
+            now += Time.deltaTime;
+            foreach (var b in Live<MonoBehaviour>().Where(b => !b.started))
+            {
+                if (!Running(b)) continue;
+                b.started = true;
+                Call(b, "Start");
+            }
+            Each("FixedUpdate");
+            Physics();
+            Each("Update");
+            foreach (var timer in timers.Where(t => t.due <= now + 1e-6).ToList())
+            {
+                timers.Remove(timer);
+                if (timer.owner) timer.action();
+            }
+            while (destroys.Any(d => d.due <= now + 1e-6))
+            {
+                var due = destroys.First(d => d.due <= now + 1e-6);
+                destroys.Remove(due);
+                DestroyNow(due.target);
+            }
+            if (pendingScene != null) Load();
+            Input.down.Clear();
+            Input.up.Clear();
+        }
+
+        public static void Frames(int count)
+        {
+            for (int i = 0; i < count; i++) Frame();
+        }
+
+        /// <summary>Destroys every scene object and forgets the scenes, timers and keys (between tests).</summary>
+        public static void Reset()
+        {
+            foreach (var go in objects.ToList()) DestroyNow(go);
+            sceneNames.Clear();
+            builders.Clear();
+            timers.Clear();
+            destroys.Clear();
+            touching.Clear();
+            Input.held.Clear();
+            pendingScene = SceneName = null;
+            now = 0;
+        }
+
+        static bool Running(MonoBehaviour b) => b && b.gameObject.activeInHierarchy;
+
+        static void Each(string method)
+        {
+            foreach (var b in Live<MonoBehaviour>().Where(b => b.started)) if (Running(b)) Call(b, method);
+        }
+
+        static void Physics()
+        {
+            foreach (var body in Live<Rigidbody2D>()) body.transform.position += (Vector3)(body.velocity * Time.fixedDeltaTime);
+            var colliders = Live<Collider2D>().ToList();
+            var overlaps = new HashSet<(Collider2D, Collider2D)>();
+            for (int i = 0; i < colliders.Count; i++)
+                for (int j = i + 1; j < colliders.Count; j++)
+                    if (Overlap(colliders[i], colliders[j])) overlaps.Add((colliders[i], colliders[j]));
+            foreach (var pair in overlaps.Where(p => !touching.Contains(p))) Trigger(pair, "OnTriggerEnter2D");
+            foreach (var pair in touching.Where(p => !overlaps.Contains(p))) Trigger(pair, "OnTriggerExit2D");
+            touching = overlaps;
+        }
+
+        static bool Overlap(Collider2D a, Collider2D b)
+        {
+            Vector2 gap = (Vector2)a.transform.position + a.offset - ((Vector2)b.transform.position + b.offset);
+            return Math.Abs(gap.x) < (a.size.x + b.size.x) / 2 && Math.Abs(gap.y) < (a.size.y + b.size.y) / 2;
+        }
+
+        static void Trigger((Collider2D a, Collider2D b) pair, string message)
+        {
+            if (pair.a && pair.a.gameObject.activeInHierarchy) Send(pair.a.gameObject, message, new object[] { pair.b });
+            if (pair.b && pair.b.gameObject.activeInHierarchy) Send(pair.b.gameObject, message, new object[] { pair.a });
+        }
+
+        static void Load()
+        {
+            string name = pendingScene;
+            pendingScene = null;
+            foreach (var go in objects.ToList()) DestroyNow(go);
+            SceneName = name;
+            loading = true;
+            builders[name]();
+            loading = false;
+            foreach (var go in objects.Where(o => !o.transform.parent).ToList()) Wake(go);
+        }
 
         /// <summary>Writes a field by name, private ones included, as the engine's loader does.</summary>
         public static T Set<T>(this T target, string field, object value)
@@ -41,12 +159,14 @@ namespace UnityEngine
         /// <summary>Calls a method by name, private ones included; null where there is none.</summary>
         public static object Call(object target, string method, params object[] args)
         {
-            for (var type = target.GetType(); type != null; type = type.BaseType)
+            var key = (target.GetType(), method, args.Length);
+            if (!methods.TryGetValue(key, out var info))
             {
-                var info = type.GetMethods(Members | BindingFlags.DeclaredOnly).FirstOrDefault(m => m.Name == method && m.GetParameters().Length == args.Length);
-                if (info != null) return info.Invoke(target, args);
+                for (var type = target.GetType(); type != null && info == null; type = type.BaseType)
+                    info = type.GetMethods(Members | BindingFlags.DeclaredOnly).FirstOrDefault(m => m.Name == method && m.GetParameters().Length == args.Length);
+                methods[key] = info;
             }
-            return null;
+            return info?.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
         }
 
         internal static IEnumerable<T> Live<T>() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();

@@ -30,6 +30,7 @@ namespace UnityEngine
             => (T)(Object)Engine.Clone((GameObject)(Object)original, position, rotation);
         public static void Destroy(Object obj, float t = 0f) => Engine.Destroy((GameObject)obj, t);
         public static T FindObjectOfType<T>() => Engine.Live<T>().FirstOrDefault();
+        public static T[] FindObjectsOfType<T>() => Engine.Live<T>().ToArray();
     }
 
     public class GameObject : Object
