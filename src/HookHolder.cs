@@ -232,6 +232,25 @@ public class HookHolder : MonoBehaviour
 		}
 	}
 
+	private void FixedUpdate()
+	{
+		if (!hook)
+			return;
+		if(charging)
+			Charge();
+
+		// A cast hook falls until it is submerged, then sinks. With no cast it is kept home.
+		if(active)
+		{
+			if(submerged)
+				Submerged();
+			else
+				Falling();
+		}
+		else
+			Collect();
+	}
+
     /// <summary>
     /// Fills currentCharge from 0 to 1 over castChargeTime. At a 0.02 s step and 1 s it adds 0.02
     /// per call. The meter shows the value before the step.
