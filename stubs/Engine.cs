@@ -129,7 +129,7 @@ namespace UnityEngine
         {
             string name = pendingScene;
             pendingScene = null;
-            foreach (var go in objects.ToList()) DestroyNow(go);
+            foreach (var go in objects.Where(o => !o.transform.parent).ToList()) DestroyNow(go);
             SceneName = name;
             loading = true;
             builders[name]();
@@ -188,7 +188,7 @@ namespace UnityEngine
 
         internal static void SetActive(GameObject go, bool value)
         {
-            var wasActive = Behaviours(go).Where(b => b.gameObject.activeInHierarchy).ToList();
+            var wasActive = Behaviours(go).Where(b => b.awoken && b.gameObject.activeInHierarchy).ToList();
             go.activeSelf = value;
             foreach (var b in wasActive.Where(b => !b.gameObject.activeInHierarchy)) Call(b, "OnDisable");
             Wake(go);
@@ -213,7 +213,7 @@ namespace UnityEngine
         static void DestroyNow(GameObject go)
         {
             if (!go) return;
-            foreach (var b in Behaviours(go).Where(b => b.gameObject.activeInHierarchy)) Call(b, "OnDisable");
+            foreach (var b in Behaviours(go).Where(b => b.awoken && b.gameObject.activeInHierarchy)) Call(b, "OnDisable");
             foreach (var o in Tree(go).ToList())
             {
                 o.destroyed = true;
@@ -238,7 +238,7 @@ namespace UnityEngine
                 {
                     foreach (var field in type.GetFields(Members | BindingFlags.DeclaredOnly))
                     {
-                        if ((field.IsPublic && !field.IsNotSerialized) || field.IsDefined(typeof(SerializeField)))
+                        if (field.IsPublic || field.IsDefined(typeof(SerializeField)))
                             field.SetValue(pair.Value, Remap(field.GetValue(pair.Key), map));
                     }
                 }
