@@ -55,6 +55,17 @@ public static class Program
         }
     }
 
+    /// <summary>Presses the reeling game's keys in their order, one press every other frame, until it ends.</summary>
+    public static void Reel()
+    {
+        var game = Object.FindObjectOfType<ReelingGame>();
+        for (int i = 0; game && game.gameObject.activeInHierarchy; i++)
+        {
+            Tap(Scenes.ReelKeys[i % Scenes.ReelKeys.Length]);
+            Frame();
+        }
+    }
+
     public static void Main()
     {
         UnityEngine.Random.InitState(7);
@@ -99,12 +110,7 @@ public static class Program
                     Frame();
                     break;
                 case GameManager.GameState.Minigame:
-                    var game = Object.FindObjectOfType<ReelingGame>();
-                    for (int i = 0; game && game.gameObject.activeInHierarchy; i++)
-                    {
-                        Tap(Scenes.ReelKeys[i % Scenes.ReelKeys.Length]);
-                        Frame();
-                    }
+                    Reel();
                     break;
                 case GameManager.GameState.FishCaught:
                     Fire(Object.FindObjectOfType<FishCaught>(), "StartYCS");
