@@ -95,6 +95,7 @@ public static class Program
         var holder = Object.FindObjectOfType<HookHolder>().GetComponent<Animator>();
         while (manager.CurrentState != GameManager.GameState.GameOver)
         {
+            if (frames > 100000) throw new TimeoutException("No fish was caught in time.");
             switch (manager.CurrentState)
             {
                 case GameManager.GameState.Scenic:

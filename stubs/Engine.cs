@@ -115,7 +115,7 @@ namespace UnityEngine
 
         static bool Overlap(Collider2D a, Collider2D b)
         {
-            Vector2 gap = (Vector2)a.transform.position + a.offset - ((Vector2)b.transform.position + b.offset);
+            Vector2 gap = a.transform.position - b.transform.position;
             return Math.Abs(gap.x) < (a.size.x + b.size.x) / 2 && Math.Abs(gap.y) < (a.size.y + b.size.y) / 2;
         }
 

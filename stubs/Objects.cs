@@ -169,7 +169,6 @@ namespace UnityEngine
         Vector3[] positions = new Vector3[0];
         public int positionCount { get => positions.Length; set => Array.Resize(ref positions, value); }
         public void SetPosition(int index, Vector3 position) => positions[index] = position;
-        public Vector3 GetPosition(int index) => positions[index];
     }
 
     public class SpriteRenderer : Component
@@ -191,10 +190,9 @@ namespace UnityEngine
         public Vector2 velocity;
     }
 
-    /// <summary>An axis-aligned box of size around the position plus offset; every overlap is a trigger.</summary>
+    /// <summary>An axis-aligned box of size around the position; every overlap is a trigger.</summary>
     public class Collider2D : Behaviour
     {
         public Vector2 size = Vector2.one;
-        public Vector2 offset;
     }
 }
