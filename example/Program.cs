@@ -66,6 +66,18 @@ public static class Program
         }
     }
 
+    /// <summary>Holds the reel key until the cast ends or the game leaves Focused.</summary>
+    public static void ReelHome()
+    {
+        var holder = Object.FindObjectOfType<HookHolder>().GetComponent<Animator>();
+        var manager = Object.FindObjectOfType<GameManager>();
+        Engine.Press(KeyCode.Mouse1);
+        Frame();
+        Until(() => !holder.GetBool("Active") || manager.CurrentState != GameManager.GameState.Focused);
+        Engine.Release(KeyCode.Mouse1);
+        Frame();
+    }
+
     public static void Main()
     {
         UnityEngine.Random.InitState(7);
@@ -105,10 +117,7 @@ public static class Program
                     Hold(KeyCode.Mouse0, 25);
                     for (int i = 0; i < 200 && manager.CurrentState == GameManager.GameState.Focused; i++) Frame();
                     if (manager.CurrentState != GameManager.GameState.Focused) break;
-                    Engine.Press(KeyCode.Mouse1);
-                    Until(() => !holder.GetBool("Active") || manager.CurrentState != GameManager.GameState.Focused);
-                    Engine.Release(KeyCode.Mouse1);
-                    Frame();
+                    ReelHome();
                     break;
                 case GameManager.GameState.Minigame:
                     Reel();

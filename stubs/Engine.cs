@@ -103,7 +103,7 @@ namespace UnityEngine
         static void Physics()
         {
             foreach (var body in Live<Rigidbody2D>()) body.transform.position += (Vector3)(body.velocity * Time.fixedDeltaTime);
-            var colliders = Live<Collider2D>().ToList();
+            var colliders = Live<Collider2D>();
             var overlaps = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
@@ -169,7 +169,7 @@ namespace UnityEngine
             return info?.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
         }
 
-        internal static IEnumerable<T> Live<T>() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
+        internal static List<T> Live<T>() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
 
         static IEnumerable<GameObject> Tree(GameObject go) => new[] { go }.Concat(go.transform.children.SelectMany(c => Tree(c.gameObject)));
 

@@ -123,18 +123,10 @@ public class GameTests
         var hook = Object.FindObjectOfType<Hook>();
         var holder = Object.FindObjectOfType<HookHolder>().GetComponent<Animator>();
         Program.Tap(KeyCode.Mouse0);
-        void ReelHome()
-        {
-            Engine.Press(KeyCode.Mouse1);
-            Engine.Frame();
-            Program.Until(() => !holder.GetBool("Active"));
-            Engine.Release(KeyCode.Mouse1);
-            Engine.Frame();
-        }
 
         Program.Hold(KeyCode.Mouse0, 5);
         float shortCast = hook.Body.velocity.magnitude;
-        ReelHome();
+        Program.ReelHome();
         Program.Hold(KeyCode.Mouse0, 40);
         float longCast = hook.Body.velocity.magnitude;
         Assert.True(longCast > shortCast + 2f);
@@ -147,7 +139,7 @@ public class GameTests
         Assert.Equal(-1f, hook.Body.velocity.y, 1);
         Assert.Equal(0f, hook.Body.velocity.x, 1);
 
-        ReelHome();
+        Program.ReelHome();
         Assert.Equal(Vector3.zero, hook.transform.localPosition);
         Assert.Equal(Vector2.zero, hook.Body.velocity);
     }
