@@ -12,10 +12,10 @@ public class CloudMover : MonoBehaviour
         {
             clouds[i].transform.localPosition += (direction * windSpeed) * Time.deltaTime;
             // A cloud past maxPos jumps to the mirrored start, e.g. x 10.5 returns to -10.5. Its y
-            // and z become the direction's y and z.
+            // and z stay.
             if (clouds[i].transform.localPosition.x >= maxPos)
             {
-                clouds[i].transform.localPosition = maxPos * -direction;
+                clouds[i].transform.localPosition = new Vector3(maxPos * -direction.x, clouds[i].transform.localPosition.y, clouds[i].transform.localPosition.z);
             }
         }
     }
