@@ -132,8 +132,12 @@ public class ReelingGame : MonoBehaviour
 
     private void GetKey(KeyListener listener)
     {
+        // Keys count only while a game runs.
+        if (!started)
+        {
+            return;
+        }
         rodClick.Play2D();
-        started = true;
         // Only the currently selected listener counts as a hit; any other listener is a miss.
         // reelingListeners must not be empty.
         if (listener == reelingListeners[desiredIndex])

@@ -187,10 +187,12 @@ public class GameTests
         Load(3);
         var fish = HookFish();
         var game = Object.FindObjectOfType<CatchListener>().game;
-        Object.Instantiate(game.gameObject);
+        var other = Object.Instantiate(game.gameObject);
         Engine.Frame();
         Assert.True(game.gameObject.activeSelf);
         Assert.Equal(State.Scenic, Manager.CurrentState);
+        Program.Tap(KeyCode.W);
+        Assert.Equal(0f, other.GetComponentInChildren<UnityEngine.UI.Image>().fillAmount);
 
         Program.Until(() => !game.gameObject.activeSelf);
         Assert.Equal(State.Scenic, Manager.CurrentState);
