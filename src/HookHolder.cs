@@ -82,9 +82,10 @@ public class HookHolder : MonoBehaviour
 	}
 	private void OnValidate()
 	{
-		// Runs in the editor on every inspector change, replacing castDirection with the hook's
-		// right. It needs hook to be assigned.
-		castDirection = hook.transform.right;
+		// Runs in the editor on every inspector change. A zero castDirection shows the hook's right,
+		// as Start uses; a set direction stays.
+		if(hook && castDirection.magnitude == 0f)
+			castDirection = hook.transform.right;
 	}
 
     bool blocked = false;
@@ -96,9 +97,9 @@ public class HookHolder : MonoBehaviour
 		{
 			gameManager = gc.GetComponent<GameManager>();
 		}
-		// blocked clears when any reeling game ends, whether won or lost.
-		ReelingGame.OnWon += () => blocked = false;
-		ReelingGame.OnLost += (_) => blocked = false;
+		// blocked clears when any reeling game ends, whether won or lost. Removed in OnDestroy.
+		ReelingGame.OnWon += Unblock;
+		ReelingGame.OnLost += Unblock;
 		
 		// A zero castDirection falls back to the hook's right direction.
 		if(castDirection.magnitude == 0f)
@@ -155,6 +156,15 @@ public class HookHolder : MonoBehaviour
 		line.positionCount = 0;//counteracts line positions from being saved in inspector
 		line.positionCount = 2;
 	}
+
+	private void OnDestroy()
+	{
+		ReelingGame.OnWon -= Unblock;
+		ReelingGame.OnLost -= Unblock;
+	}
+
+	void Unblock() => blocked = false;
+	void Unblock(ReelingGame _) => blocked = false;
 
     private void Update()
     {
@@ -306,7 +316,7 @@ public class HookHolder : MonoBehaviour
 	{		
 		if(!active)return;
 
-        maxAquiredDistance -= reelSpeed * Time.fixedDeltaTime;
+        maxAquiredDistance -= reelSpeed * Time.deltaTime;
 		// When the distance budget runs out, the cast ends.
 		if(maxAquiredDistance <= 0f){
 			active = false;

@@ -214,6 +214,7 @@ namespace UnityEngine
         {
             if (!go) return;
             foreach (var b in Behaviours(go).Where(b => b.awoken && b.gameObject.activeInHierarchy)) Call(b, "OnDisable");
+            foreach (var b in Behaviours(go).Where(b => b.awoken)) Call(b, "OnDestroy");
             foreach (var o in Tree(go).ToList())
             {
                 o.destroyed = true;
