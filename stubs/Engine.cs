@@ -213,8 +213,9 @@ namespace UnityEngine
         static void DestroyNow(GameObject go)
         {
             if (!go) return;
-            foreach (var b in Behaviours(go).Where(b => b.awoken && b.gameObject.activeInHierarchy)) Call(b, "OnDisable");
-            foreach (var b in Behaviours(go).Where(b => b.awoken)) Call(b, "OnDestroy");
+            var behaviours = Behaviours(go);
+            foreach (var b in behaviours.Where(b => b.awoken && b.gameObject.activeInHierarchy)) Call(b, "OnDisable");
+            foreach (var b in behaviours.Where(b => b.awoken)) Call(b, "OnDestroy");
             foreach (var o in Tree(go).ToList())
             {
                 o.destroyed = true;
