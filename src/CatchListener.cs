@@ -9,10 +9,10 @@ public class CatchListener : MonoBehaviour
     void Start()
     {
         
-        GameObject gc = GameObject.FindWithTag("GameController");
-        if(gc)
+        GameObject gameController = GameObject.FindWithTag("GameController");
+        if(gameController)
         {
-            gameManager = gc.GetComponent<GameManager>();
+            gameManager = gameController.GetComponent<GameManager>();
         }
 
         // The reeling game stays hidden until a fish is hooked.

@@ -4,7 +4,7 @@ public class FishCaught : MonoBehaviour
 {
     bool initialized = false;
     [SerializeField] GameObject YouCaughtScreen;
-    FishData fd;
+    FishData fishData;
 
     // Start is called before the first frame update
     void Start()
@@ -14,10 +14,10 @@ public class FishCaught : MonoBehaviour
         if (!initialized)
             Debug.LogError("FishCaught NOT INITIALIZED!! Call FishCaught.cs init function from your script after instantiating this gameobject");
     }
-    public void Initialize(FishData _fd)
+    public void Initialize(FishData fd)
     {
         initialized = true;
-        fd = _fd;
+        fishData = fd;
     }
     /// <summary>
     /// The spawned screen receives the FishData passed to Initialize, which may be null if
@@ -27,7 +27,7 @@ public class FishCaught : MonoBehaviour
     {
         GameObject p = Instantiate(YouCaughtScreen);
 
-        p.GetComponent<YCS>().Initialize(fd);
+        p.GetComponent<YCS>().Initialize(fishData);
     }
 
 }

@@ -16,13 +16,13 @@ public class FishSpawner : MonoBehaviour
     public GameObject FishPrefab;
 
     private int fishLimit;
-    private byte fishAmmount;
+    private byte fishAmount;
 
     public byte FishAmount
     {
         get
         {
-            return fishAmmount;
+            return fishAmount;
         }
     }
 
@@ -43,7 +43,7 @@ public class FishSpawner : MonoBehaviour
 
     private void Update()
     {
-        if (fishAmmount == 0 && !done)
+        if (fishAmount == 0 && !done)
         {
             done = true;
         }
@@ -75,12 +75,12 @@ public class FishSpawner : MonoBehaviour
         fish.TurnCooldown = turnDelay;
 
         // The counter is a byte, so it holds up to 255 fish.
-        fishAmmount++;
+        fishAmount++;
     }
 
     private void DecreaseRemainingFish()
     {
-        fishAmmount--;
+        fishAmount--;
     }
 
 }

@@ -9,7 +9,7 @@ public class GameManager : MonoBehaviour
     [SerializeField] float timeUntilGoBackToSerene = 2f;
     [SerializeField] GameObject gameOvermanager;
     float timePassed;
-    CameraController ccont;
+    CameraController cameraController;
     public enum GameState
     {
        Scenic, 
@@ -19,8 +19,8 @@ public class GameManager : MonoBehaviour
        GameOver
     }
 
-    private GameState gs;
-    public GameState CurrentState { get { return gs; } }
+    private GameState state;
+    public GameState CurrentState { get { return state; } }
 
     [SerializeField] AudioMixerSnapshot calm;
     [SerializeField] AudioMixerSnapshot active;
@@ -32,7 +32,7 @@ public class GameManager : MonoBehaviour
 
     private void Start()
     {
-        ccont = FindObjectOfType<CameraController>();
+        cameraController = FindObjectOfType<CameraController>();
         SwitchState(GameState.Scenic);
     }
 
@@ -46,37 +46,37 @@ public class GameManager : MonoBehaviour
         timePassed += Time.deltaTime;
         // In practice only Minigame returns to Scenic on its own, after timeUntilGoBackToSerene
         // seconds without input. Focused and FishCaught stay until something else switches state.
-        if(timePassed >= timeUntilGoBackToSerene && gs != GameState.Scenic && gs != GameState.FishCaught && gs != GameState.Focused) SwitchState(GameState.Scenic);
+        if(timePassed >= timeUntilGoBackToSerene && state != GameState.Scenic && state != GameState.FishCaught && state != GameState.Focused) SwitchState(GameState.Scenic);
     }
 
     /// <summary>
     /// Switches the game state to a specific one
     /// </summary>
-    /// <param name="_gs">The new state of the game</param>
-    public void SwitchState(GameState _gs)
+    /// <param name="newState">The new state of the game</param>
+    public void SwitchState(GameState newState)
     {
         // Once GameOver has been entered, every later switch is ignored.
         if (gameOver) return;
-        gs = _gs;
-        switch (gs)
+        state = newState;
+        switch (state)
         {
             case GameState.Scenic:
-                ccont.CameraIndex = 0;
+                cameraController.CameraIndex = 0;
                 calm.TransitionTo(1f);
                 timePassed = 0f;
                 print("I AM SCENIC");
                 break;
             case GameState.Focused:
-                ccont.CameraIndex = 1;
+                cameraController.CameraIndex = 1;
                 print("I AM ACTIVE");
                 break;
             case GameState.FishCaught:
-                ccont.CameraIndex = 2;
+                cameraController.CameraIndex = 2;
                 active.TransitionTo(0.25f);
                 print("I AM FISH CAUGHT");
                 break;
             case GameState.Minigame:
-                ccont.CameraIndex = 0;
+                cameraController.CameraIndex = 0;
 
                 active.TransitionTo(0.15f);
                 // Starting the minigame restarts the idle timer, so the timeout counts from entry.
@@ -84,7 +84,7 @@ public class GameManager : MonoBehaviour
                 print("I AM MINIGAME");
                 break;
             case GameState.GameOver:
-                ccont.CameraIndex = 0;
+                cameraController.CameraIndex = 0;
                 // Set before the snapshot and overlay, so nothing can leave this state afterwards.
                 gameOver = true;
                 silent.TransitionTo(1f);
@@ -120,6 +120,6 @@ public class GameManager : MonoBehaviour
     {
         timePassed = 0f;
         // Any click moves every state except FishCaught to Focused, including Minigame.
-        if (gs != GameState.FishCaught) SetStateFocused();
+        if (state != GameState.FishCaught) SetStateFocused();
     }
 }

@@ -13,7 +13,7 @@ public class GameOverHandler : MonoBehaviour
 
     Transform player;
 
-    bool has;
+    bool playerHidden;
 
     // Start is called before the first frame update
     void Start()
@@ -21,11 +21,11 @@ public class GameOverHandler : MonoBehaviour
         // The title appears after waitUntilTitle seconds.
         realWait = waitUntilTitle + waitUntilTakeInput;
         player = GameObject.FindGameObjectWithTag("Player").transform;
-        GameObject p = Instantiate(outOfFish);
+        GameObject outOfFishObject = Instantiate(outOfFish);
 
         Invoke("SpawnTitle", waitUntilTitle);
         // The out-of-fish object removes itself after 15 seconds.
-        Destroy(p, 15f);
+        Destroy(outOfFishObject, 15f);
     }
 
     // Update is called once per frame
@@ -34,12 +34,12 @@ public class GameOverHandler : MonoBehaviour
         timeWaited += Time.deltaTime;
 
         // Once waitUntilTakeInput seconds have passed, the player is hidden and the suicide object
-        // is spawned. has ensures this happens only once.
-        if (timeWaited >= waitUntilTakeInput && !has)
+        // is spawned. playerHidden ensures this happens only once.
+        if (timeWaited >= waitUntilTakeInput && !playerHidden)
         {
             player.gameObject.SetActive(false);
             Instantiate(suicide);
-            has = true;
+            playerHidden = true;
         }
     }
 

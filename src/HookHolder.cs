@@ -43,7 +43,7 @@ public class HookHolder : MonoBehaviour
 
 	[Header("Visual"), SerializeField, Tooltip("The visual \"resolution\" of the fishing line")]
 	private float linePointsPerUnit = 5f;
-	private float maxAquiredDistance = 0f;
+	private float maxAcquiredDistance = 0f;
 
     [SerializeField]
     private UnityEngine.UI.Image chargeImage;
@@ -63,7 +63,7 @@ public class HookHolder : MonoBehaviour
 
 	private string activeParameter = "Active",
 				   submergedParameter = "Submerged",
-				   chargingparameter = "Charging";
+				   chargingParameter = "Charging";
 
     private Animator animator;
     private LineRenderer line;
@@ -92,10 +92,10 @@ public class HookHolder : MonoBehaviour
 
 	private void Start()
 	{
-		GameObject gc = GameObject.FindWithTag("GameController");
-		if(gc)
+		GameObject gameController = GameObject.FindWithTag("GameController");
+		if(gameController)
 		{
-			gameManager = gc.GetComponent<GameManager>();
+			gameManager = gameController.GetComponent<GameManager>();
 		}
 		// blocked clears when any reeling game ends, whether won or lost. Removed in OnDestroy.
 		ReelingGame.OnWon += Unblock;
@@ -188,11 +188,11 @@ public class HookHolder : MonoBehaviour
             return;
         animator.SetBool(submergedParameter, submerged);
         animator.SetBool(activeParameter, active);
-        animator.SetBool(chargingparameter, charging);
+        animator.SetBool(chargingParameter, charging);
 
         float distance = Vector2.Distance(transform.position, hook.transform.position);
         // The farthest reach this cast. Reeling spends it down to decide when the cast ends.
-        maxAquiredDistance = distance > maxAquiredDistance ? distance : maxAquiredDistance;//updates maxAquiredDistance
+        maxAcquiredDistance = distance > maxAcquiredDistance ? distance : maxAcquiredDistance;//updates maxAcquiredDistance
 
         // Distance 3 at 5 points per unit gives 15 segments and 16 positions.
         int pointCount = Mathf.RoundToInt(distance * linePointsPerUnit);
@@ -316,9 +316,9 @@ public class HookHolder : MonoBehaviour
 	{		
 		if(!active)return;
 
-        maxAquiredDistance -= reelSpeed * Time.deltaTime;
+        maxAcquiredDistance -= reelSpeed * Time.deltaTime;
 		// When the distance budget runs out, the cast ends.
-		if(maxAquiredDistance <= 0f){
+		if(maxAcquiredDistance <= 0f){
 			active = false;
 		}
 
@@ -350,7 +350,7 @@ public class HookHolder : MonoBehaviour
 	void Collect()
 	{
 		submerged = false;
-		maxAquiredDistance = 0;
+		maxAcquiredDistance = 0;
 
 		hook.Body.velocity = Vector2.zero;
 		hook.transform.localPosition = Vector2.zero;
