@@ -65,7 +65,7 @@ public class Fish : MonoBehaviour
     {
         // Moves at Amplitude per second along up. The direction flips every 1/Frequency seconds,
         // e.g. Frequency 1 gives one second up, then one second down.
-        transform.position += transform.up * (int)ampDir * Amplitude * Time.deltaTime;
+        transform.position += transform.up * ampDir * Amplitude * Time.deltaTime;
 
         if(ampTimer == 0f)
         {

@@ -25,9 +25,7 @@ public class FishCaught : MonoBehaviour
     /// </summary>
     public void StartYCS()
     {
-        GameObject p = Instantiate(YouCaughtScreen);
-
-        p.GetComponent<YCS>().Initialize(fishData);
+        Instantiate(YouCaughtScreen).GetComponent<YCS>().Initialize(fishData);
     }
 
 }

@@ -324,7 +324,7 @@ public class HookHolder : MonoBehaviour
 
 		// Adds a unit pull toward the holder, then clamps, so the hook never moves faster than
 		// reelSpeed.
-		hook.Body.velocity = (Vector2.ClampMagnitude(hook.Body.velocity + (Vector2)(transform.position - hook.transform.position).normalized,reelSpeed));
+		hook.Body.velocity = Vector2.ClampMagnitude(hook.Body.velocity + (Vector2)(transform.position - hook.transform.position).normalized,reelSpeed);
 		// Reeling pulls the line taut.
 		desiredLineLooseness = 0f;
 	}

@@ -11,7 +11,7 @@ public class Initializer : MonoBehaviour
         // Spawns one instance of each prefab in array order. An empty array spawns nothing.
         for (int i = 0; i < init.Length; i++)
         {
-            GameObject p = Instantiate(init[i]);
+            Instantiate(init[i]);
         }
     }
 }

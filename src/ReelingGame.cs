@@ -28,7 +28,7 @@ public class ReelingGame : MonoBehaviour
     {
         get
         {
-            return 1.0f / (float)desiredHits;
+            return 1.0f / desiredHits;
         }
     }
 
@@ -39,7 +39,7 @@ public class ReelingGame : MonoBehaviour
     {
         get
         {
-            return (float)lossOnMiss / (float)desiredHits;
+            return (float)lossOnMiss / desiredHits;
         }
     }
 
@@ -124,7 +124,7 @@ public class ReelingGame : MonoBehaviour
         for (int i = 0; i < reelingListeners.Count; i++)
         {
             KeyListener listener = reelingListeners[i];
-            listener.SetSelected(i == 0 ? true : false);
+            listener.SetSelected(i == 0);
         }
 
         UpdateProgress(0, true);

@@ -60,7 +60,7 @@ public class YCS : MonoBehaviour
 
     public void FireworkAnim()
     {
-        Instantiate(fireworkEffectAnim, new Vector2(0, 0), Quaternion.identity);
+        Instantiate(fireworkEffectAnim, Vector2.zero, Quaternion.identity);
     }
 
     public void RevealFish()
