@@ -9,7 +9,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 using State = GameManager.GameState;
 
-/// <summary>The jobs on the example's scenes, with the keys and events the example gives.</summary>
+/// <summary>The game played on the example's scenes, with the keys and events the example gives.</summary>
 public class GameTests
 {
     public GameTests()
@@ -39,7 +39,6 @@ public class GameTests
 
     static float Bar => Object.FindObjectOfType<ReelingGame>().GetComponentInChildren<UnityEngine.UI.Image>().fillAmount;
 
-    // Job 1
     [Fact]
     public void PlayButtonAnimatesPlaysItsSoundsAndLoadsSceneOne()
     {
@@ -59,7 +58,6 @@ public class GameTests
         Assert.Equal("SplashScene", Engine.SceneName);
     }
 
-    // Job 3
     [Fact]
     public void IntroTypesEachLineThenFadesOutAndLoadsTheGame()
     {
@@ -78,7 +76,6 @@ public class GameTests
         Program.Until(() => Engine.SceneName == "GameScene");
     }
 
-    // Job 4
     [Fact]
     public void StatesSwitchCameraPresetsAndSnapshotsUntilGameOver()
     {
@@ -114,7 +111,6 @@ public class GameTests
         Assert.Equal(State.GameOver, Manager.CurrentState);
     }
 
-    // Job 5
     [Fact]
     public void ALongerHoldCastsFasterTheHookSinksAndReelingBringsItHome()
     {
@@ -144,7 +140,6 @@ public class GameTests
         Assert.Equal(Vector2.zero, hook.Body.velocity);
     }
 
-    // Job 7
     [Fact]
     public void AHookedFishStartsTheReelingGameOnce()
     {
@@ -161,7 +156,6 @@ public class GameTests
         Assert.InRange(Bar, 0.35f, 0.4f);
     }
 
-    // Job 8
     [Fact]
     public void RightKeysFillTheBarWrongKeysDrainItAndAFullBarCatchesTheFish()
     {
@@ -200,7 +194,6 @@ public class GameTests
         Assert.Equal(2, Object.FindObjectOfType<FishSpawner>().FishAmount);
     }
 
-    // Jobs 9 and 10
     [Fact]
     public void CatchScreenShowsTheFishAndTheScoreAddsItsWeight()
     {
@@ -245,7 +238,6 @@ public class GameTests
         Assert.Equal(State.GameOver, Manager.CurrentState);
     }
 
-    // Job 11
     [Fact]
     public void GameOverHidesThePlayerAndPlaysTheOutroThenTheTitle()
     {
@@ -267,7 +259,6 @@ public class GameTests
         Assert.Equal(new[] { "No fish left!", "The End", "Thanks for playing" }, Object.FindObjectsOfType<TextMeshProUGUI>().Select(t => t.text));
     }
 
-    // Job 13
     [Fact]
     public void DestroySelfWaitsForItsTimeOrForDestroyMeAndSoundTestPlaysOnSpace()
     {
